@@ -1,0 +1,73 @@
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+using System.Xml;
+
+public class TranslatorIndex : MonoBehaviour {
+	
+	public TextAsset xml;
+	
+	public FontReplacement[] alternates;
+	
+	private static FontReplacement[] _alternates;
+	
+	private Dictionary<string, string> translatorTranslator = new Dictionary<string, string>();
+	
+	private void Awake(){
+		translatorTranslator.Add("en-US", "english");
+		translatorTranslator.Add("fr-FR", "french");
+		translatorTranslator.Add("de-DE", "german");
+		translatorTranslator.Add("es-ES", "spanish");
+		translatorTranslator.Add("it-IT", "italian");
+		translatorTranslator.Add("pt-BR", "portuguese");
+		translatorTranslator.Add("zh-rCN", "chinese");
+		
+		XmlDocument xmlDoc = new XmlDocument();
+		xmlDoc.XmlResolver = null;
+		xmlDoc.LoadXml (xml.text);
+		XmlNodeList xnl = xmlDoc.LastChild.ChildNodes;
+		
+		foreach (XmlNode xn in xnl){
+			string[] value = new string[7];
+			
+			foreach (XmlNode child in xn.ChildNodes) {
+				string lang = child.Attributes[0].InnerText;
+				
+				if(translatorTranslator.ContainsKey(lang)){
+					value[(int)Enum.Parse(typeof(Language), translatorTranslator[lang])] = child.InnerText;
+				} else {
+					Debug.LogError(string.Format("Key={0} is missing for language", lang));
+				}
+				
+			}
+				
+			Translator.index.Add(xn.Attributes[0].InnerText, value);
+		}
+		_alternates = alternates;
+	}
+	
+	public static tk2dFontData GetFont(tk2dFontData original){
+		switch(Translator.language){
+			case Language.chinese:
+				return GetAlternateFor(original);
+		}
+		
+		return original;
+	}
+	
+	public static tk2dFontData GetAlternateFor(tk2dFontData original){
+		foreach(FontReplacement fontRep in _alternates){
+			if(original == fontRep.original){
+				return fontRep.replacement;
+			}
+		}
+		Debug.LogWarning("Replacement not found for font " + original.name);
+		return original;
+	}
+	
+	[Serializable]
+	public class FontReplacement{
+		public tk2dFontData original;
+		public tk2dFontData replacement;
+	}
+}
