@@ -719,7 +719,7 @@ public class FPI{
 	}
 
 	public void showShop(UI bt=null){
-		transitInMenu(UI.getPage("sc_achievements"));
+		transitInMenu(UI.getPage("sc_shop"));
 		UI.getPage("sc_pause").hide();
 		UI.getPage("sc_pause2").hide();
 		UI.getPage("sc_shop").show();

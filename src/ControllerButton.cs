@@ -1,0 +1,1 @@
+public enum ControllerButton { A, B, X, Y, LB, RB, START, SYS }
