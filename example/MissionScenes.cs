@@ -12,9 +12,9 @@ public static partial class Scenes
 		MissionPage quests = missionPage( "sc_missions", "boss" );
 		page( "showInfinite", quests.transform );
 		controlled( quests, stripe( quests, 0 ), stripe( quests, 1 ), stripe( quests, 2 ) );
-		missionPage( "sc_missions2", null );
 		MissionPage achievements = missionPage( "sc_achievements", null );
 		achievements.achievementPage = true;
+		quests.group = missionPage( "sc_missions2", null ).group = achievements.group = "menuSections";
 		for( int i = 0; i < 6; i++ )
 			stripe( achievements, i );
 		MissionPage debrief = missionPage( "sc_debrief_missions", "sc_boss" );

@@ -154,8 +154,6 @@ public static partial class Scenes
 		text( "description", item, null );
 
 		buildMissionPages();
-		foreach( string name in new[] { "sc_missions", "sc_missions2", "sc_achievements" } )
-			GameObject.Find( name ).GetComponent<Page>().group = "menuSections";
 	}
 
 	private static GameObject obj( string name, Transform parent = null )

@@ -20,8 +20,6 @@ public class Timeline : MonoBehaviour
 	private int end;
 	private bool playing;
 
-	public bool isPlaying { get { return playing; } }
-
 	protected virtual void Awake()
 	{
 		getFile();

@@ -134,8 +134,6 @@ namespace UnityEngine
 		/// </summary>
 		public static void Frame()
 		{
-			Time.frameCount++;
-			Time.time += Time.deltaTime;
 			foreach( AsyncOperation op in operations.ToArray() )
 			{
 				if( op.allowSceneActivation )
@@ -245,8 +243,6 @@ namespace UnityEngine
 	{
 		public static float deltaTime = 1f / 60;
 		public static float timeScale = 1;
-		public static float time;
-		public static int frameCount;
 	}
 
 	/// <summary>
@@ -395,14 +391,11 @@ namespace UnityEngine
 
 	public sealed class Handheld
 	{
-		public static string lastMovie;
-
 		/// <summary>
 		/// Shows nothing: notes the movie and returns at once.
 		/// </summary>
 		public static bool PlayFullScreenMovie( string path, Color bgColor, FullScreenMovieControlMode controlMode )
 		{
-			lastMovie = path;
 			Debug.Log( "Movie: " + path );
 			return true;
 		}

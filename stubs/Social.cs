@@ -30,8 +30,6 @@ namespace UnityEngine
 
 		private class SignedOutUser : SocialPlatforms.ILocalUser
 		{
-			public bool authenticated { get { return false; } }
-
 			public void Authenticate( Action<bool> callback )
 			{
 				callback( false );
@@ -54,7 +52,6 @@ namespace UnityEngine.SocialPlatforms
 
 	public interface ILocalUser
 	{
-		bool authenticated { get; }
 		void Authenticate( Action<bool> callback );
 	}
 

@@ -605,7 +605,6 @@ namespace UnityEngine
 	{
 		private static System.Random rng = new System.Random();
 
-		public static int seed { set { rng = new System.Random( value ); } }
 		public static float value { get { return (float)rng.NextDouble(); } }
 
 		public static int Range( int min, int max )

@@ -46,8 +46,6 @@ public class tk2dAnimatedSprite : tk2dSprite
 	public string clip = "default";
 	private int left;
 
-	public bool isPlaying { get { return left > 0; } }
-
 	public void Play()
 	{
 		Play( clip );

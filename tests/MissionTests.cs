@@ -89,7 +89,7 @@ public class MissionTests
 		TestGame.InNewProgram( this, nameof( restarted ), folder );
 	}
 
-	public void restarted( string folder )
+	private void restarted( string folder )
 	{
 		TestGame.Start( folder );
 		Assert.Equal( MissionStatus.finished, MissionMaster.getAchievement( "BOMBALICIOUS!" ).missionStatus );

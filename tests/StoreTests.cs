@@ -53,7 +53,7 @@ public class StoreTests
 		TestGame.InNewProgram( this, nameof( restarted ), folder );
 	}
 
-	public void restarted( string folder )
+	private void restarted( string folder )
 	{
 		TestGame.Start( folder );
 		Assert.Equal( Language.italian, Translator.language );

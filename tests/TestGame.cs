@@ -47,7 +47,7 @@ public static class TestGame
 		try
 		{
 			Type copy = program.LoadFromAssemblyPath( typeof( TestGame ).Assembly.Location ).GetType( test.GetType().FullName );
-			copy.GetMethod( method ).Invoke( Activator.CreateInstance( copy ), args );
+			copy.GetMethod( method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic ).Invoke( Activator.CreateInstance( copy ), args );
 		}
 		catch( TargetInvocationException e )
 		{
