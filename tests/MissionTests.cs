@@ -71,7 +71,6 @@ public class MissionTests
 		Assert.Equal( "KNIGHT OF THE ROUND TABLE", committed( "missionPopupTitle" ) );
 		Assert.Equal( "Buy all 55 upgrades", committed( "missionPopupDescription" ) );
 		Assert.Contains( "event KNIGHT OF THE ROUND TABLE", FlurryAndroid.received );
-		Assert.Throws<System.ArgumentException>( () => GameCenterShell.linkAchievement( "CONQUEROR" ) );
 		Engine.RunFrames( 150 );
 		Assert.False( TestGame.Page( "missionPopup" ).shown );
 
@@ -98,6 +97,16 @@ public class MissionTests
 		Assert.Equal( "m_monsters_0", slot( 0 ).id );
 		Assert.True( MissionMaster.aMissionHasFinished() );
 		Assert.Equal( "finished 1, slots m_monsters_0,m_distance_0,m_launch_0, keys bombs", MissionMaster.getMissionStats() );
+	}
+
+	[Fact]
+	public void TheGameCentreHasEveryAchievementLinkedAndTheUserStaysSignedOut()
+	{
+		if( TestGame.Isolated( this ) )
+			return;
+		TestGame.Start();
+		Assert.Throws<System.ArgumentException>( () => GameCenterShell.linkAchievement( "CONQUEROR" ) );
+		Assert.Null( GameCenterShell.getAchievement( "CONQUEROR" ) );
 	}
 
 	[Fact]
