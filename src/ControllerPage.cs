@@ -48,11 +48,8 @@ public class ControllerPage : MonoBehaviour
 	/// </summary>
 	public void checkIfSelectedButtonIsAvailable()
 	{
-		if( !available( items[selected] ) )
-		{
-			move( 1 );
+		if( !available( items[selected] ) && !move( 1 ) )
 			move( -1 );
-		}
 	}
 
 	private void onShow()
@@ -62,9 +59,9 @@ public class ControllerPage : MonoBehaviour
 	}
 
 	/// <summary>
-	/// To the nearest available item that way, if there is one.
+	/// To the nearest available item that way, if there is one; says whether it moved.
 	/// </summary>
-	private void move( int way )
+	private bool move( int way )
 	{
 		for( int i = selected + way; i >= 0 && i < items.Length; i += way )
 		{
@@ -73,9 +70,10 @@ public class ControllerPage : MonoBehaviour
 				items[selected].SendMessage( "unhighlight", null, SendMessageOptions.DontRequireReceiver );
 				selected = i;
 				items[selected].SendMessage( "highlight", null, SendMessageOptions.DontRequireReceiver );
-				return;
+				return true;
 			}
 		}
+		return false;
 	}
 
 	private static bool available( GameObject item )

@@ -152,6 +152,25 @@ public class MenuTests
 		Assert.DoesNotContain( "event purchase_cancelled", FlurryAndroid.received );
 	}
 
+	[Fact]
+	public void ASelectedItemThatIsNoLongerAvailableGivesWayToTheNextOneElseThePrevious()
+	{
+		if( TestGame.Isolated( this ) )
+			return;
+		TestGame.Fresh();
+		ControllerPage page = new GameObject( "page" ).AddComponent<ControllerPage>();
+		page.items = new GameObject[3];
+		for( int i = 0; i < 3; i++ )
+			page.items[i] = new GameObject( "item" + i ).AddComponent<Button>().gameObject;
+		page.selected = 1;
+		page.items[1].GetComponent<Button>().available = false;
+		page.checkIfSelectedButtonIsAvailable();
+		Assert.Equal( 2, page.selected );
+		page.items[2].GetComponent<Button>().available = false;
+		page.checkIfSelectedButtonIsAvailable();
+		Assert.Equal( 0, page.selected );
+	}
+
 	private static void move( string axis, float value )
 	{
 		Input.SetAxis( axis, value );
