@@ -108,7 +108,12 @@ public static class AudioController
 		volumes[category] = volume;
 		if( root )
 			foreach( AudioObject sound in root.GetComponentsInChildren<AudioObject>( true ) )
-				sound.audio.volume = sound.category == "Music" ? volumes["Music"] * volumes["MasterMusic"] : volumes["SFX"];
+				sound.audio.volume = volumeOf( sound );
+	}
+
+	private static float volumeOf( AudioObject sound )
+	{
+		return sound.category == "Music" ? volumes["Music"] * volumes["MasterMusic"] : volumes["SFX"];
 	}
 
 	private static AudioObject create( string name, string category )
@@ -123,7 +128,7 @@ public static class AudioController
 		go.AddComponent<AudioSource>();
 		AudioObject sound = go.AddComponent<AudioObject>();
 		sound.category = category;
-		set( category, volumes[category] );
+		sound.audio.volume = volumeOf( sound );
 		return sound;
 	}
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -21,18 +22,21 @@ public class Pooled : MonoBehaviour
 			pool.RemoveAt( pool.Count - 1 );
 			reused.inPool = false;
 			reused.gameObject.SetActive( true );
-			foreach( MonoBehaviour b in reused.GetComponents<MonoBehaviour>() )
-				if( b is IPoolable )
-					( (IPoolable)b ).similiInit();
+			foreach( IPoolable part in parts( reused.gameObject ) )
+				part.similiInit();
 			return reused.gameObject;
 		}
 		GameObject go = (GameObject)Object.Instantiate( Resources.Load( path ) );
 		Pooled pooled = go.GetComponent<Pooled>() ?? go.AddComponent<Pooled>();
 		pooled.path = path;
-		foreach( MonoBehaviour b in go.GetComponents<MonoBehaviour>() )
-			if( b is IPoolable )
-				( (IPoolable)b ).init();
+		foreach( IPoolable part in parts( go ) )
+			part.init();
 		return go;
+	}
+
+	private static IEnumerable<IPoolable> parts( GameObject go )
+	{
+		return go.GetComponents<MonoBehaviour>().OfType<IPoolable>();
 	}
 
 	/// <summary>

@@ -16,9 +16,7 @@ public class GameplayTests
 		TestGame.ToMainMenu();
 		if( before != null )
 			before();
-		TestGame.Press( "bt_play" );
-		Engine.RunUntil( () => GameMaster.helper != null );
-		return MainChar.instance;
+		return TestGame.Play();
 	}
 
 	private static GameObject spawn( string path, Vector3 position )

@@ -28,9 +28,7 @@ public class MissionTests
 	private static MainChar play( string button = "bt_play" )
 	{
 		TestGame.ToMainMenu();
-		TestGame.Press( button );
-		Engine.RunUntil( () => GameMaster.helper != null );
-		return MainChar.instance;
+		return TestGame.Play( button );
 	}
 
 	private static void climbTo( MainChar knight, int height )

@@ -92,6 +92,16 @@ public static class TestGame
 		Engine.RunUntil( () => UI.getPage( "sc_mainMainMenu" ).shown && !UI.getPage( "Transition" ).shown );
 	}
 
+	/// <summary>
+	/// From the main menu, a button starts a run; returns the knight.
+	/// </summary>
+	public static MainChar Play( string button = "bt_play" )
+	{
+		Press( button );
+		Engine.RunUntil( () => GameMaster.helper != null );
+		return MainChar.instance;
+	}
+
 	public static Page Page( string name )
 	{
 		return UI.getPage( name );
