@@ -19,8 +19,7 @@ public static partial class Scenes
 		"sc_blackFade", "sc_darkBG", "sc_kitten", "sc_adjustScreen", "unlockGameOnTitle", "arrowsForInfinite",
 		"MissionOverviewForLaunch", "launcher", "time", "sc_mainMenu", "sc_allMissions", "sc_debrief_killedBoss",
 		"bossKilledContinueButton", "bt_restartOnKilledBoss", "normalButtons", "goldRecord", "distRecord", "timeRecord",
-		"sc_pause", "sc_pause2", "pop_tuto", "pop_roof", "tutoContinueButton",
-		"roofContinueButton", "keyContinueButton", "princessContinueButton"
+		"sc_pause", "sc_pause2", "keyContinueButton", "princessContinueButton"
 	};
 
 	public static readonly string[] languages = { "english", "french", "german", "spanish", "italian", "portuguese", "chinese" };
@@ -113,6 +112,8 @@ public static partial class Scenes
 		Page unlock = page( "pop_unlock" );
 		Button later = button( "bt_unlockLater", "hideUnlock", unlock.transform );
 		controlled( unlock, later.gameObject, button( "bt_buy", "tryToBuyGame", page( "unlockContinueButton", unlock.transform ).transform ).gameObject );
+		continued( "pop_tuto", "tutoContinueButton", "closeMeGameplay" );
+		continued( "pop_roof", "roofContinueButton", "closeMeGameplayRoof" );
 		Page newGame = page( "pop_newGame" );
 		controlled( newGame, button( "bt_newGameYes", "newGame", page( "newGameContinueButton", newGame.transform ).transform ).gameObject );
 
@@ -212,6 +213,17 @@ public static partial class Scenes
 	{
 		page.gameObject.AddComponent<ControllerPage>().items = items;
 		page.gameObject.AddComponent<ControllerInterface>();
+	}
+
+	/// <summary>
+	/// A pop-up that the controller's press closes through the action, with its continue button.
+	/// </summary>
+	private static void continued( string name, string continueButton, string action )
+	{
+		Page pop = page( name );
+		page( continueButton, pop.transform );
+		pop.gameObject.AddComponent<Button>().action = action;
+		controlled( pop, pop.gameObject );
 	}
 
 	/// <summary>

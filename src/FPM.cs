@@ -60,16 +60,16 @@ public static class FPM
 	}
 
 	/// <summary>
-	/// advParam1 takes the distance where the count starts when it has none: after the reset
-	/// trigger or at a run's start.
+	/// advParam1 takes the distance where the count starts, plus one so that a start at 0 is
+	/// told from none, when it has none: after the reset trigger or at a run's start.
 	/// </summary>
 	private static bool distanceSinceReset( MissionSlot m )
 	{
 		MissionVO mission = m.mission;
 		int dist = (int)GameMaster.helper.currentDist;
 		if( mission.advParam1 == 0 )
-			mission.advParam1 = dist;
-		mission.advancement = dist - mission.advParam1;
+			mission.advParam1 = dist + 1;
+		mission.advancement = dist + 1 - mission.advParam1;
 		return mission.advancement >= mission.goal;
 	}
 }

@@ -114,10 +114,11 @@ public class UI : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Calls the FPI method of that name with this element.
+	/// Calls the FPI method of that name with this element, or with its page when it sits on a
+	/// page's own object.
 	/// </summary>
 	protected void call( string action )
 	{
-		typeof( FPI ).GetMethod( action ).Invoke( FPI.instance, new object[] { this } );
+		typeof( FPI ).GetMethod( action ).Invoke( FPI.instance, new object[] { GetComponent<Page>() ?? (UI)this } );
 	}
 }

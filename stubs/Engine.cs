@@ -443,11 +443,6 @@ namespace UnityEngine
 			all[key] = value;
 		}
 
-		public static void DeleteAll()
-		{
-			all.Clear();
-		}
-
 		public static void Save()
 		{
 			Directory.CreateDirectory( Application.persistentDataPath );

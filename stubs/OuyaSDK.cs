@@ -1,5 +1,5 @@
 // Stand-in for the OUYA console's store (OuyaSDK), a billing service: it answers at once, holds
-// no receipts (the game is unpaid) and never completes a purchase.
+// no receipts (the game is unpaid) and completes no purchase unless a test pays for it.
 using System.Collections.Generic;
 
 public static class OuyaSDK
@@ -35,6 +35,11 @@ public static class OuyaSDK
 	/// </summary>
 	public static List<Receipt> receipts = new List<Receipt>();
 
+	/// <summary>
+	/// The products whose purchase goes through: none, unless a test adds one.
+	/// </summary>
+	public static List<string> paid = new List<string>();
+
 	private static IRequestGamerInfoListener gamerInfoListener;
 	private static IRequestPurchaseListener purchaseListener;
 	private static IRequestReceiptsListener receiptsListener;
@@ -55,6 +60,9 @@ public static class OuyaSDK
 
 	public static void requestPurchase( Purchasable purchasable )
 	{
-		purchaseListener.RequestPurchaseOnFailure( 1, "no billing here: " + purchasable.productId + " was not bought" );
+		if( paid.Contains( purchasable.productId ) )
+			purchaseListener.RequestPurchaseOnSuccess( new Product { identifier = purchasable.productId } );
+		else
+			purchaseListener.RequestPurchaseOnFailure( 1, "no billing here: " + purchasable.productId + " was not bought" );
 	}
 }

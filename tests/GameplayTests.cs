@@ -130,6 +130,43 @@ public class GameplayTests
 	}
 
 	[Fact]
+	public void TheTutorialAndRoofPopupsCloseOnTheControllersPressOnceTheirButtonIsUp()
+	{
+		if( TestGame.Isolated( this ) )
+			return;
+		run();
+		GameMaster.gameState = ActiveState.Interface;
+		FPI.instance.showTuto();
+		pressA();
+		Assert.True( TestGame.Page( "pop_tuto" ).shown );
+		Engine.RunFrames( 30 );
+		Assert.True( TestGame.Page( "tutoContinueButton" ).shown );
+		pressA();
+		Assert.False( TestGame.Page( "pop_tuto" ).shown );
+		Assert.False( TestGame.Page( "tutoContinueButton" ).shown );
+		Assert.False( TestGame.Page( "sc_darkBG" ).shown );
+		Assert.Equal( ActiveState.Play, GameMaster.gameState );
+
+		FPI.instance.showRoof();
+		Engine.RunFrames( 30 );
+		pressA();
+		Assert.False( TestGame.Page( "pop_roof" ).shown );
+		Engine.RunFrames( 34 );
+		Assert.False( GameMaster.paused );
+		Engine.Frame();
+		Assert.True( GameMaster.paused );
+		Engine.RunUntil( () => TestGame.Page( "sc_debrief" ).shown );
+	}
+
+	private static void pressA()
+	{
+		Input.SetButton( "A", true );
+		Engine.Frame();
+		Input.SetButton( "A", false );
+		Engine.Frame();
+	}
+
+	[Fact]
 	public void AFreedPrincessShowsHerScreenGivesHerGiftTurnsHerCardAndIsSaved()
 	{
 		if( TestGame.Isolated( this ) )
@@ -232,10 +269,13 @@ public class GameplayTests
 		Vector3 at = knight.transform.position;
 		GameObject enemy = spawn( "enemy", at );
 		GameObject horn = spawn( "powerups/horn", at );
+		GameObject used = Pooled.instantiate( "powerups/gold" );
+		used.GetComponent<Powerup>().lvl = 4;
+		used.GetComponent<Pooled>().pool();
 		Engine.RunFrames( 21 );
 		touch( knight, horn );
 		Assert.False( enemy.activeInHierarchy );
-		Assert.True( GameObject.Find( "gold(Clone)" ) );
+		Assert.Equal( 1, GameObject.Find( "gold(Clone)" ).GetComponent<Powerup>().lvl );
 		Assert.Equal( "Level 1 Normal", AudioController.GetCurrentMusicName() );
 
 		GameObject near = spawn( "enemy", at + new Vector3( 300, 0, 0 ) );

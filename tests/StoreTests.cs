@@ -22,6 +22,34 @@ public class StoreTests
 	}
 
 	[Fact]
+	public void APaidPurchaseUnlocksAndSavesTheGameAndShowsTheKittenUntilItIsHidden()
+	{
+		if( TestGame.Isolated( this ) )
+			return;
+		TestGame.Fresh();
+		OuyaSDK.paid.Add( "kt_game_000" );
+		TestGame.Boot();
+		bool afterKitten = false;
+		Master.caller.Listen( "BoughtGame2", () => afterKitten = true );
+		TestGame.Press( "Unlock" );
+		Engine.RunFrames( 32 );
+		TestGame.Press( "bt_buy" );
+
+		Assert.True( Master.stats.unlockedGame );
+		Assert.Contains( "stats.unlockedGame\tTrue", File.ReadAllText( Path.Combine( Application.persistentDataPath, "PlayerPrefs.txt" ) ) );
+		Assert.True( TestGame.Page( "sc_kitten" ).shown );
+		Assert.False( TestGame.Page( "pop_unlock" ).shown );
+		Assert.False( TestGame.Page( "unlockGameOnTitle" ).shown );
+		Assert.Contains( "event bought_game {context=popup}", FlurryAndroid.received );
+
+		FPI.instance.hideKitten( null );
+		Assert.False( TestGame.Page( "sc_kitten" ).shown );
+		Assert.True( Master.stats.unlockedGame2 );
+		Engine.RunFrames( 31 );
+		Assert.True( afterKitten );
+	}
+
+	[Fact]
 	public void AReceiptForTheGameMeansItIsAlreadyBought()
 	{
 		if( TestGame.Isolated( this ) )
