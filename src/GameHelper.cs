@@ -93,8 +93,9 @@ public class GameHelper
 		{
 			GameObject bubble = Pooled.instantiate( "powerups/gold" );
 			bubble.transform.position = new Vector3( view.x + Random.Range( -400, 400 ), view.y - 200, 0 );
-			bubble.GetComponent<Powerup>().lvl = level;
-			bubble.GetComponent<Powerup>().init2();
+			Powerup powerup = bubble.GetComponent<Powerup>();
+			powerup.lvl = level;
+			powerup.init2();
 		}
 	}
 }

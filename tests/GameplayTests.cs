@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -37,11 +36,6 @@ public class GameplayTests
 		return GameObject.Find( item ).GetComponent<tk2dTextMesh>().text;
 	}
 
-	private static string saved
-	{
-		get { return File.ReadAllText( Path.Combine( Application.persistentDataPath, "PlayerPrefs.txt" ) ); }
-	}
-
 	[Fact]
 	public void APlayedRunClimbsPausesOnStartDiesIntoTheCountedDebriefAndRestarts()
 	{
@@ -69,8 +63,8 @@ public class GameplayTests
 		Assert.Equal( "300 m", text( "distInput" ) );
 		Assert.True( TestGame.Page( "distRecord" ).shown );
 		Assert.Equal( 300, Master.stats.golds );
-		Assert.Contains( "stats.bestDistanceNormal\t300", saved );
-		Assert.Contains( "stats.numdied\t1", saved );
+		Assert.Contains( "stats.bestDistanceNormal\t300", TestGame.Saved );
+		Assert.Contains( "stats.numdied\t1", TestGame.Saved );
 
 		FPI.instance.restartGO();
 		Engine.RunUntil( () => GameMaster.helper != null && MainChar.instance != knight );
@@ -195,7 +189,7 @@ public class GameplayTests
 		Engine.RunUntil( () => Master.stats.lastFloor == 1 );
 		Assert.Equal( 1, card.localScale.x );
 		Assert.Equal( 0, UI.getItem( "princessOutline02" ).transform.localScale.x );
-		Assert.Contains( "stats.lastFloor\t1", saved );
+		Assert.Contains( "stats.lastFloor\t1", TestGame.Saved );
 	}
 
 	[Fact]

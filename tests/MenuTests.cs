@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -50,7 +49,7 @@ public class MenuTests
 		TestGame.Press( "closeSoundControls" );
 		Assert.False( TestGame.Page( "sc_sounds" ).shown );
 		Assert.Contains( "event change_language {from=english, to=german, num_died=0}", FlurryAndroid.received );
-		Assert.Contains( "stats.language\tgerman", File.ReadAllText( Path.Combine( Application.persistentDataPath, "PlayerPrefs.txt" ) ) );
+		Assert.Contains( "stats.language\tgerman", TestGame.Saved );
 		Assert.True( UI.getItem( "bt_play" ).GetComponent<Button>().enabled );
 	}
 
@@ -71,7 +70,7 @@ public class MenuTests
 
 		pop.onInput( "Confirm", 1 );
 		Assert.Equal( 0, Master.stats.golds );
-		Assert.Contains( "stats.golds\t0", File.ReadAllText( Path.Combine( Application.persistentDataPath, "PlayerPrefs.txt" ) ) );
+		Assert.Contains( "stats.golds\t0", TestGame.Saved );
 		Assert.False( TestGame.Page( "pop_newGame" ).shown );
 		Assert.False( TestGame.Page( "sc_mainMainMenu" ).shown );
 		Assert.True( Master.stats.alreadyPlayed );

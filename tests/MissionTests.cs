@@ -12,11 +12,6 @@ public class MissionTests
 		return MissionMaster.slots[index].mission;
 	}
 
-	private static string saved
-	{
-		get { return System.Uri.UnescapeDataString( File.ReadAllText( Path.Combine( Application.persistentDataPath, "PlayerPrefs.txt" ) ) ); }
-	}
-
 	private static string committed( string path )
 	{
 		return GameObject.Find( path ).GetComponent<tk2dTextMesh>().committed;
@@ -81,7 +76,7 @@ public class MissionTests
 		MissionMaster.incrementMission( "bombKill2", 14 );
 		Assert.Equal( MissionStatus.achievement, MissionMaster.getAchievement( "BOMBALICIOUS!" ).missionStatus );
 		MissionMaster.incrementMission( "bombKill2", 1 );
-		Assert.Contains( "missions.achievement_desc_02\tfinished 15", saved );
+		Assert.Contains( "missions.achievement_desc_02\tfinished 15", TestGame.Saved );
 
 		TestGame.InNewProgram( this, nameof( restarted ), folder );
 	}
@@ -137,8 +132,8 @@ public class MissionTests
 		Engine.RunUntil( () => TestGame.Page( "sc_debrief" ).shown );
 		Assert.False( TestGame.Page( "sc_debrief_missions" ).shown );
 		Engine.RunUntil( () => Master.stats.bestDistanceNormal > 0 );
-		Assert.Contains( "missions.m_distance_0\tfinished 500", saved );
-		Assert.Contains( "missions.slots\tm_monsters_0,m_gold_0,m_launch_0", saved );
+		Assert.Contains( "missions.m_distance_0\tfinished 500", TestGame.Saved );
+		Assert.Contains( "missions.slots\tm_monsters_0,m_gold_0,m_launch_0", TestGame.Saved );
 	}
 
 	[Fact]
@@ -165,8 +160,8 @@ public class MissionTests
 		Assert.Equal( "Earn 1,500 gold", committed( "sc_missions/stripe0/description" ) );
 		Assert.Equal( 1, MissionMaster.getCompletedMissionCount() );
 		Assert.Contains( "event buy_mission {mission=m_monsters_0}", FlurryAndroid.received );
-		Assert.Contains( "missions.slots\tm_gold_0,m_distance_0,m_launch_0", saved );
-		Assert.Contains( "stats.golds\t100", saved );
+		Assert.Contains( "missions.slots\tm_gold_0,m_distance_0,m_launch_0", TestGame.Saved );
+		Assert.Contains( "stats.golds\t100", TestGame.Saved );
 	}
 
 	[Fact]
@@ -273,7 +268,7 @@ public class MissionTests
 		FPI.instance.restartGO();
 		Engine.RunUntil( () => MissionMaster.currentGoal == 70 );
 		Assert.Equal( new[] { "m_launch_3", "m_ceiling_3", "m_monsters_4" }, MissionMaster.slots.Select( s => s.mission.id ) );
-		Assert.Contains( "missions.currentGoal\t70", saved );
+		Assert.Contains( "missions.currentGoal\t70", TestGame.Saved );
 
 		Engine.RunUntil( () => TestGame.Page( "sc_mainMainMenu" ).shown && !TestGame.Page( "Transition" ).shown );
 		play( "bt_infinite" );

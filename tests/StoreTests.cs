@@ -36,7 +36,7 @@ public class StoreTests
 		TestGame.Press( "bt_buy" );
 
 		Assert.True( Master.stats.unlockedGame );
-		Assert.Contains( "stats.unlockedGame\tTrue", File.ReadAllText( Path.Combine( Application.persistentDataPath, "PlayerPrefs.txt" ) ) );
+		Assert.Contains( "stats.unlockedGame\tTrue", TestGame.Saved );
 		Assert.True( TestGame.Page( "sc_kitten" ).shown );
 		Assert.False( TestGame.Page( "pop_unlock" ).shown );
 		Assert.False( TestGame.Page( "unlockGameOnTitle" ).shown );

@@ -102,6 +102,14 @@ public static class TestGame
 		return MainChar.instance;
 	}
 
+	/// <summary>
+	/// The saved data, its escapes undone.
+	/// </summary>
+	public static string Saved
+	{
+		get { return Uri.UnescapeDataString( File.ReadAllText( Path.Combine( Application.persistentDataPath, "PlayerPrefs.txt" ) ) ); }
+	}
+
 	public static Page Page( string name )
 	{
 		return UI.getPage( name );
