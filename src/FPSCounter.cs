@@ -27,9 +27,9 @@ public class FPSCounter : MonoBehaviour
 	private void Update()
 	{
 		timeleft -= Time.deltaTime;
-		// Each frame's rate is scaled by timeScale, so the display reads 0 while time is stopped.
+		// Each frame's rate is scaled by timeScale; a frame while time is stopped (deltaTime 0) adds 0.
 		// For example, 30 frames at 1/60 s fill 0.5 s and show 60.00.
-		accum += Time.timeScale / Time.deltaTime;
+		accum += Time.deltaTime > 0f ? Time.timeScale / Time.deltaTime : 0f;
 		++frames;
 		// Interval ended - update GUI text and start new interval
 		if( timeleft <= 0.0 )

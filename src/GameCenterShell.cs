@@ -109,7 +109,7 @@ public class GameCenterShell
 			return;
 		if( translator != null && translator.ContainsKey( achName ) && translator[achName].percentCompleted >= 100.0 )
 			return;
-		Social.ReportProgress( translator[achName].id, 100, AchievementProgressSent );
+		Social.ReportProgress( achName, 100, AchievementProgressSent );
 	}
 
 	private static void AchievementProgressSent( bool obj )

@@ -47,6 +47,10 @@ public class Translator : MonoBehaviour {
 		onChangeLanguage();
 	}
 	
+	private void OnDestroy(){
+		Master.caller.CancelListen("changeLanguage", onChangeLanguage0);
+	}
+	
 	private void onChangeLanguage0(){
 		startingFontSize = startingstartingFontSize;
 		textField.scale = startingstartingFontSize;

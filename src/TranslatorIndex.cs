@@ -41,7 +41,7 @@ public class TranslatorIndex : MonoBehaviour {
 				
 			}
 				
-			Translator.index.Add(xn.Attributes[0].InnerText, value);
+			Translator.index[xn.Attributes[0].InnerText] = value;
 		}
 		_alternates = alternates;
 	}

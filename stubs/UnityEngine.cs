@@ -199,7 +199,11 @@ namespace UnityEngine
 			foreach( Transform child in transform.children.ToArray() )
 				child.gameObject.destroy();
 			foreach( Component c in components )
+			{
+				if( c is MonoBehaviour && ( (MonoBehaviour)c ).awoken )
+					Engine.Invoke( c, "OnDestroy", null );
 				c.destroyed = true;
+			}
 			if( transform.parent != null )
 				transform.parent.children.Remove( transform );
 			Engine.objects.Remove( this );

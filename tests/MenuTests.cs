@@ -12,9 +12,14 @@ public class MenuTests
 		tk2dTextMesh text = UI.getItem( "OnPressU" ).GetComponent<tk2dTextMesh>();
 		UI.setText( "OnPressU", "misc_ouya_see_kitten" );
 		Assert.Equal( "Press U to see your kitten", text.committed );
+		tk2dTextMesh gone = UI.getItem( "missionPopupDescription" ).GetComponent<tk2dTextMesh>();
+		UI.setText( "missionPopupDescription", "misc_ouya_see_kitten" );
+		Object.Destroy( gone.gameObject );
+		Engine.Frame();
 
 		TestGame.Press( "bt_french" );
 		Assert.Equal( "Appuie sur U pour voir ton chaton", text.committed );
+		Assert.Equal( "Press U to see your kitten", gone.committed );
 		Assert.Equal( Language.french, Master.stats.language );
 		Assert.Equal( "font", text.font.name );
 
@@ -23,6 +28,10 @@ public class MenuTests
 		Assert.Equal( "font_chinese", text.font.name );
 		Assert.True( UI.getItem( "bt_chinese" ).GetComponent<MainMenuButtonSelect>().selectedForLang );
 		Assert.False( UI.getItem( "bt_french" ).GetComponent<MainMenuButtonSelect>().selectedForLang );
+
+		Application.LoadLevelAdditive( "UI" );
+		Engine.RunFrames( 2 );
+		Assert.Equal( "font_chinese", UI.getItem( "OnPressU" ).GetComponent<tk2dTextMesh>().font.name );
 	}
 
 	[Fact]
