@@ -595,7 +595,7 @@ public class FPI{
 	}
 	
 	public void newGameAsk(UI bt){
-		Page page=(Page)UI.getPage("pop_newGame");
+		Page page=UI.getPage("pop_newGame");
 		page.show();
 		page.GetComponent<ControllerPage>().disable();
 		PuppetMaster.WaitToDo(newGameAsk2,30,ActiveState.Generic);
@@ -608,7 +608,7 @@ public class FPI{
 	}
 
 	public void showTuto(){
-		Page page=(Page)UI.getPage("pop_tuto");
+		Page page=UI.getPage("pop_tuto");
 		page.show();
 		page.GetComponent<ControllerPage>().disable();
 		PuppetMaster.WaitToDo(showTuto2,30,ActiveState.Generic);
@@ -621,7 +621,7 @@ public class FPI{
 	}
 	
 	public void showRoof(){
-		Page page=(Page)UI.getPage("pop_roof");
+		Page page=UI.getPage("pop_roof");
 		page.show();
 		page.GetComponent<ControllerPage>().disable();
 		PuppetMaster.WaitToDo(showRoof2,30,ActiveState.Generic);
@@ -635,7 +635,7 @@ public class FPI{
 
 	public void showUnlock(UI bt=null){
 		buyContext="popup";
-		Page page=(Page)UI.getPage("pop_unlock");
+		Page page=UI.getPage("pop_unlock");
 		page.show();
 		page.GetComponent<ControllerPage>().disable();
 		PuppetMaster.WaitToDo(showUnlock2,30,ActiveState.Generic);
@@ -776,7 +776,7 @@ public class FPI{
 	}
 
 	public void goOnMissions(UI bt){
-		((MissionPageController)UI.getPage("sc_debrief_missions").GetComponent<MissionPageController>()).Confirm();
+		UI.getPage("sc_debrief_missions").GetComponent<MissionPageController>().Confirm();
 	}
 
 	public void hideHud(bool instant=false){
@@ -1070,7 +1070,7 @@ public class FPI{
 
 	private void beginDebriefCount(){
 		showingPrincesses=false;
-		tween=HOTween.To(this,1+(float)Mathf.Sqrt(runDistance)*.015f,new TweenParms().Ease(EaseType.EaseOutCubic).Prop("distanceShown",runDistance).OnUpdate(updateDist).OnComplete(endDebrief));
+		tween=HOTween.To(this,1+Mathf.Sqrt(runDistance)*.015f,new TweenParms().Ease(EaseType.EaseOutCubic).Prop("distanceShown",runDistance).OnUpdate(updateDist).OnComplete(endDebrief));
 	}
 
 	private void updateDist(){

@@ -77,7 +77,7 @@ public class Powerup : BasicEnemy {
 
 		float precentFloor = pos.y / -768;
 		speed = Random.Range(12, 14) * side;
-		vX = (float) speed;
+		vX = speed;
 		vY = Random.Range(-9, 9) + precentFloor * 15;
 		if(precentFloor > .8f) {
 			vY += 5;
@@ -113,7 +113,7 @@ public class Powerup : BasicEnemy {
 			timeBetweenSpark = Random.Range(1, 3);
 			GameObject dot = Pooled.instantiate("powerSpark");
 			dot.transform.position = myPos;
-			dot.transform.Translate(new Vector3((float) Random.Range(-45, 45), (float) Random.Range(-45, 45), (float) Random.Range(-10, 10)));
+			dot.transform.Translate(new Vector3(Random.Range(-45, 45), Random.Range(-45, 45), Random.Range(-10, 10)));
 		}
 
 		base.update();

@@ -26,7 +26,7 @@ public class PrincessParticle : NormalParticle {
 
 		pointer.position = myTrans.position;
 		if(!status) {
-			( pointer.GetComponent<Pooled>() ).pool();
+			pointer.GetComponent<Pooled>().pool();
 		}
 		return status;
 	}

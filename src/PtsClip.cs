@@ -71,9 +71,9 @@ public class PtsClip : MonoBehaviour, IPoolable {
 
 					numText = numText + theNew;
 					if(!isExplosive) {
-						normText.text = "k" + numText.ToString();
+						normText.text = "k" + numText;
 					} else {
-						normText.text = numText.ToString();
+						normText.text = numText;
 					}
 				}
 			} else {
