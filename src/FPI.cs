@@ -1035,23 +1035,23 @@ public class FPI{
 		UI.getPage("sc_debrief").show();
 	}
 
-	DebriefItem accessDebriefPrincess (int num2)
+	DebriefItem accessDebriefPrincess (int num)
 	{
-		string str;if(num2<10){
-			str="0"+num2;
+		string str;if(num<10){
+			str="0"+num;
 		}else{
-			str=""+num2;
+			str=""+num;
 		}
 		return UI.getItem("princessOutline"+str).GetComponent<DebriefItem>();
 	}
 
-	DebriefItem accessDebriefItem (int num2)
+	DebriefItem accessDebriefItem (int num)
 	{
 		string str;
-		if(num2<10){
-			str="0"+num2;
+		if(num<10){
+			str="0"+num;
 		}else{
-			str=""+num2;
+			str=""+num;
 		}
 		return UI.getItem("circle"+str).GetComponent<DebriefItem>();
 	}

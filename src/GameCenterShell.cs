@@ -112,7 +112,7 @@ public class GameCenterShell
 		Social.ReportProgress( achName, 100, AchievementProgressSent );
 	}
 
-	private static void AchievementProgressSent( bool obj )
+	private static void AchievementProgressSent( bool success )
 	{
 	}
 
@@ -131,7 +131,7 @@ public class GameCenterShell
 		Social.ReportScore( (long)score, id, scoreSent );
 	}
 
-	private static void scoreSent( bool obj )
+	private static void scoreSent( bool success )
 	{
 	}
 }

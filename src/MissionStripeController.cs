@@ -121,35 +121,35 @@ public class MissionStripeController : MonoBehaviour {
 		anim.Play("select");
 		animInside.Play("select");
 		
-		Vector3 scale = transform.localPosition;
-		scale.z = startingZ - 5f;
-		transform.localPosition = scale;
+		Vector3 pos = transform.localPosition;
+		pos.z = startingZ - 5f;
+		transform.localPosition = pos;
 	}
 	
 	public void highlightInstant(){
 		anim.Stop("unselect");
 		animInside.Stop("unselect");
 		
-		Vector3 scale = transform.localPosition;
-		scale.z = startingZ - 5f;
-		transform.localPosition = scale;
+		Vector3 pos = transform.localPosition;
+		pos.z = startingZ - 5f;
+		transform.localPosition = pos;
 	}
 	
 	public void unhighlight(){
 		anim.Play("unselect");
 		animInside.Play("unselect");
 		
-		Vector3 scale = transform.localPosition;
-		scale.z = startingZ;
-		transform.localPosition = scale;
+		Vector3 pos = transform.localPosition;
+		pos.z = startingZ;
+		transform.localPosition = pos;
 	}
 	
 	public void unhighlightInstant(){
 		anim.Stop("select");
 		animInside.Stop("select");
-		Vector3 scale = transform.localPosition;
-		scale.z = startingZ;
-		transform.localPosition = scale;
+		Vector3 pos = transform.localPosition;
+		pos.z = startingZ;
+		transform.localPosition = pos;
 	}
 	
 	public void select(){

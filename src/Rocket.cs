@@ -24,10 +24,10 @@ public class Rocket : BasicSimpleEntity, IPoolable {
 						player.myRocket = this;
 						pup.SetUpdate(null, "mainUpdate");
 						transform.parent = player.transform;
-						Vector3 fromSimi = myVIP.localPosition;
-						fromSimi.z = .1f;
-						fromSimi *= -1;
-						transform.localPosition = fromSimi;
+						Vector3 offset = myVIP.localPosition;
+						offset.z = .1f;
+						offset *= -1;
+						transform.localPosition = offset;
 						if(!player.explosiveStrikes) {
 							gloves.renderer.enabled = true;
 							feet.renderer.enabled = true;
@@ -109,13 +109,13 @@ public class Rocket : BasicSimpleEntity, IPoolable {
 	public override void update () {
 		base.update();
 		Vector3 playerPos = player.transform.position;
-		Vector3 vein = myVIP.position;
+		Vector3 vipPos = myVIP.position;
 
 		Vector3 pos = transform.position;
 		pos.x = playerPos.x;
 		transform.position = pos;
 
-		if(vein.y >= playerPos.y && !player.isDead) {
+		if(vipPos.y >= playerPos.y && !player.isDead) {
 			player.getReadyForFloor();
 			hasPlayer = true;
 			GameMaster.caller.Call("enterFloorCutscene");
@@ -189,8 +189,8 @@ public class Rocket : BasicSimpleEntity, IPoolable {
 	}
 
 	internal void crash() {
-		tk2dSprite animation = GetComponent<tk2dSprite>();
-		animation.spriteId = animation.GetSpriteIdByName("rocket_crashed" + (MainChar.instance.myStats.rocket + 1));
+		tk2dSprite sprite = GetComponent<tk2dSprite>();
+		sprite.spriteId = sprite.GetSpriteIdByName("rocket_crashed" + (MainChar.instance.myStats.rocket + 1));
 		flame.renderer.enabled = false;
 		flame.enabled = false;
 		pup.SetUpdate(null, "boucane");

@@ -26,13 +26,13 @@ public class Translator : MonoBehaviour {
 	
 	private Vector3 startingFontSize;
 	
-	private Vector3 startingstartingFontSize;
+	private Vector3 initialFontSize;
 	
 	private tk2dFontData startingFont;
 	
 	private void Awake(){
 		textField = GetComponent<tk2dTextMesh>();
-		startingstartingFontSize = startingFontSize = textField.scale;
+		initialFontSize = startingFontSize = textField.scale;
 		startingFont = textField.font;
 	}
 	
@@ -52,8 +52,8 @@ public class Translator : MonoBehaviour {
 	}
 	
 	private void onChangeLanguage0(){
-		startingFontSize = startingstartingFontSize;
-		textField.scale = startingstartingFontSize;
+		startingFontSize = initialFontSize;
+		textField.scale = initialFontSize;
 		
 		onChangeLanguage();
 	}

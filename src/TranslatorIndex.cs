@@ -11,16 +11,16 @@ public class TranslatorIndex : MonoBehaviour {
 	
 	private static FontReplacement[] _alternates;
 	
-	private Dictionary<string, string> translatorTranslator = new Dictionary<string, string>();
+	private Dictionary<string, string> localeToLanguage = new Dictionary<string, string>();
 	
 	private void Awake(){
-		translatorTranslator.Add("en-US", "english");
-		translatorTranslator.Add("fr-FR", "french");
-		translatorTranslator.Add("de-DE", "german");
-		translatorTranslator.Add("es-ES", "spanish");
-		translatorTranslator.Add("it-IT", "italian");
-		translatorTranslator.Add("pt-BR", "portuguese");
-		translatorTranslator.Add("zh-rCN", "chinese");
+		localeToLanguage.Add("en-US", "english");
+		localeToLanguage.Add("fr-FR", "french");
+		localeToLanguage.Add("de-DE", "german");
+		localeToLanguage.Add("es-ES", "spanish");
+		localeToLanguage.Add("it-IT", "italian");
+		localeToLanguage.Add("pt-BR", "portuguese");
+		localeToLanguage.Add("zh-rCN", "chinese");
 		
 		XmlDocument xmlDoc = new XmlDocument();
 		xmlDoc.XmlResolver = null;
@@ -33,8 +33,8 @@ public class TranslatorIndex : MonoBehaviour {
 			foreach (XmlNode child in xn.ChildNodes) {
 				string lang = child.Attributes[0].InnerText;
 				
-				if(translatorTranslator.ContainsKey(lang)){
-					value[(int)Enum.Parse(typeof(Language), translatorTranslator[lang])] = child.InnerText;
+				if(localeToLanguage.ContainsKey(lang)){
+					value[(int)Enum.Parse(typeof(Language), localeToLanguage[lang])] = child.InnerText;
 				} else {
 					Debug.LogError(string.Format("Key={0} is missing for language", lang));
 				}
