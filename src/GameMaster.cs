@@ -4,11 +4,11 @@ using System.Collections.Generic;
 
 public class ActiveEvent : System.EventArgs
 {
-	public ActiveState str;
+	public ActiveState state;
 
-	public ActiveEvent( ActiveState str )
+	public ActiveEvent( ActiveState state )
 	{
-		this.str = str;
+		this.state = state;
 	}
 }
 
@@ -54,7 +54,6 @@ public class Caller
 		// Runs a copy of the list, so listeners added or removed during a call only affect later
 		// calls. The newest listener runs first.
 		Action[] acts = lst.ToArray();
-		List<Action> rems = new List<Action>( lst );
 		
 		int i = acts.Length;
 		while( i-->0 )
